@@ -1,0 +1,11 @@
+using UnityEngine;
+
+
+/// <summary>
+/// Which screen edge a notification bar attaches to.
+/// </summary>
+public enum DravoDorNotificationBarType
+{
+    Top,
+    Bottom
+}
