@@ -87,7 +87,7 @@ public class Boot : MonoBehaviour {
 		VPrizes.initSucceedEvent += initSucceed;
 		VPrizes.initFailedEvent += initFailed;
 		
-		VPrizes.SetPlatform( VPrizesPlatform.GooglePlayStore );
+		VPrizes.SetPlatform( DravoDorPlatform.GooglePlay );
 		
 		AdsManager.ChartboostIOS_ID = "CHARTBOOST_IOS_APP_ID";
 		AdsManager.ChartboostIOS_SECRET = "CHARTBOOST_IOS_APP_SIGNATURE";

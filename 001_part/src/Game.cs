@@ -1,5 +1,4 @@
 using UnityEngine;
-using VPrizes;
 
 public class Game : MonoBehaviour
 {

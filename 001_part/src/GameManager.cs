@@ -294,9 +294,9 @@ public class GameManager : MonoBehaviour {
 	}
 	
 	public void RateGame(){
-		if (VPrizes.currentStore == VPrizesPlatform.google){
+		if (VPrizes.currentStore == DravoDorPlatform.GooglePlay){
 			Application.OpenURL("https://play.google.com/store/apps/details?id=com.obvinor.tinyfathero");
-		} else if (VPrizes.currentStore == VPrizesPlatform.amazon){
+		} else if (VPrizes.currentStore == DravoDorPlatform.AmazonAppStore){
 			Application.OpenURL("amzn://apps/android?p=com.obvinor.tinyfathero");
 		}
 	}
@@ -322,9 +322,9 @@ public class GameManager : MonoBehaviour {
 	public void ShareGame(){
 		string t = "My Tiny Fat Hero score is "+currentScore + " @studiogames";
 		
-		if(VPrizes.currentStore==VPrizesPlatform.google){ // Google Play
+		if(VPrizes.currentStore==DravoDorPlatform.GooglePlay){ // Google Play
 			EtceteraAndroid.showWebView(GetShareFBString(t + " @GooglePlay","http://bit.ly/X2vY1E"));
-		} else if(VPrizes.currentStore==VPrizesPlatform.amazon){
+		} else if(VPrizes.currentStore==DravoDorPlatform.AmazonAppStore){
 			EtceteraAndroid.showWebView(GetShareFBString(t + " @AmazonAppStore","http://studio.example/a/?q=37&from=arksaver"));
 		}
 	}
@@ -363,11 +363,11 @@ public class GameManager : MonoBehaviour {
 		if(CheckInternetConnection()){
 			if(IsModalGame()){
 				FlurryAnalyticsAndroid.logEvent("Press More Games", false);			
-				if (VPrizes.currentStore == VPrizesPlatform.google) { // Google Play
+				if (VPrizes.currentStore == DravoDorPlatform.GooglePlay) { // Google Play
 					EtceteraAndroid.showWebView("http://studio.example/androidgames.php?from=tinyfathero");
-				}  else if (VPrizes.currentStore == VPrizesPlatform.amazon) {
+				}  else if (VPrizes.currentStore == DravoDorPlatform.AmazonAppStore) {
 					EtceteraAndroid.showWebView("http://studio.example/amazongames.php?from=tinyfathero");
-				} else if(VPrizes.currentStore == VPrizesPlatform.samsung){
+				} else if(VPrizes.currentStore == DravoDorPlatform.SamsungStore){
 					EtceteraAndroid.showWebView("http://studio.example/samsunggames.php?from=tinyfathero");
 				}
 				

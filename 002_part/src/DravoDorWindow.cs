@@ -1,5 +1,7 @@
 using UnityEngine;
 using System.Collections;
+using DravoDor = VPrizes;
+using DravoDor_Util = VPrizes_Util;
 
 
 public enum DravoDorWindowType

@@ -1,12 +1,11 @@
 using UnityEngine;
 using System.Collections;
-using com.zalvonor.Zenteza.Plugin; 
 
 public class VPrizes_NotificationBar : MonoBehaviour {
     private float defaultfontSize = 30f;
 	private float defaultHeight = 640f;
 	
-	public VPrizesNotificationBarType notificationType;
+	public DravoDorNotificationBarType notificationType;
 	private bool isNotificationVisible = false;
 	
 	public GameObject bg;
@@ -81,7 +80,7 @@ public class VPrizes_NotificationBar : MonoBehaviour {
 		        bg = new GameObject("notifbg");
 		        bg.AddComponent("GUITexture");
 		        bg.transform.localScale = Vector3.zero;
-		        if(notificationType == VPrizesNotificationBarType.TOP)
+		        if(notificationType == DravoDorNotificationBarType.Top)
 		        {
 		        	bg.transform.position = new Vector3(.5f,1f,14f + VPrizes.GetZindex());
 		        	bg.transform.parent = transform;
@@ -186,7 +185,7 @@ public class VPrizes_NotificationBar : MonoBehaviour {
 	            logo.AddComponent("GUITexture");
 	            logo.transform.localScale = Vector3.zero;
 		        
-		        if(notificationType == VPrizesNotificationBarType.TOP)
+		        if(notificationType == DravoDorNotificationBarType.Top)
 		        {
 		        	logo.transform.position = new Vector3(.5f,1f,15f + VPrizes.GetZindex());
 		        	logo.transform.parent = transform;
@@ -224,7 +223,7 @@ public class VPrizes_NotificationBar : MonoBehaviour {
 	/// edge (1 for top, 0 for bottom).
 	/// </summary>
 	void ShowNotification() {
-		if(notificationType == VPrizesNotificationBarType.TOP)
+		if(notificationType == DravoDorNotificationBarType.Top)
 		{
 			animateY = -0.5f;
 			animateDestY = 1f;
@@ -245,7 +244,7 @@ public class VPrizes_NotificationBar : MonoBehaviour {
 	/// </summary>
 	private void HideNotification()
 	{
-		if(notificationType == VPrizesNotificationBarType.TOP)
+		if(notificationType == DravoDorNotificationBarType.Top)
 		{
 			animateY = 0.5f;
 			animateDestY = 1.3f;

@@ -48,10 +48,9 @@ public class VPrizes_VirtualCurrency : MonoBehaviour {
 		}
 		else
 		{
-			// New entries use the key "currency", but lookup matches "id", so a second credit to
-			// the same currency adds another entry. This throws if no list was set.
+			// This throws if no list was set.
 			c = new Dictionary<string, string>();
-			c.Add("currency",currency);
+			c.Add("id",currency);
 			c.Add("balance",credits.ToString("N2"));
 			currencies.Add(c);
 		}

@@ -1,0 +1,7 @@
+public enum CModalWindow {
+	Game,
+	Shop,
+	Rate,
+	Share,
+	GameOver
+}
