@@ -110,7 +110,7 @@ public static class Scenes {
 
 		GameObject sensor = Make("DeleteSensor", null, -420f, 480f);
 		sensor.AddComponent<DeleteSensor>();
-		Box(sensor, 40f, 2000f);
+		Box(sensor, 40f, 4000f);
 
 		GameObject manager = new GameObject("GameManager");
 		WorldGenerator world = manager.AddComponent<WorldGenerator>();

@@ -86,11 +86,8 @@ public sealed class Run : IDisposable {
 
 	/// <summary>A static member path of the program, e.g. "GameManager.instance.currentScore".</summary>
 	public object Get(string path) {
-		string[] parts = path.Split('.');
-		object target = null;
-		Type type = program.GetType(parts[0]);
-		foreach (string part in parts.Skip(1)) {
-			const BindingFlags any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance | BindingFlags.FlattenHierarchy;
+		(object target, Type type, string[] rest) = Resolve(path, 0);
+		foreach (string part in rest) {
 			FieldInfo f = type.GetField(part, any);
 			target = f != null ? f.GetValue(target) : type.GetProperty(part, any).GetValue(target);
 			type = target?.GetType();
@@ -99,20 +96,51 @@ public sealed class Run : IDisposable {
 	}
 
 	public object Call(string path, params object[] args) {
-		int dot = path.LastIndexOf('.');
-		object target = path.IndexOf('.') == dot ? null : Get(path.Substring(0, dot));
-		Type type = target?.GetType() ?? program.GetType(path.Substring(0, dot));
-		MethodInfo m = type.GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance)
-			.First(x => x.Name == path.Substring(dot + 1) && x.GetParameters().Length == args.Length);
-		return m.Invoke(target, args);
+		(object target, Type type, string name) = Member(path);
+		return type.GetMethods(any).First(x => x.Name == name && x.GetParameters().Length == args.Length).Invoke(target, args);
 	}
 
 	public void Set(string path, object value) {
-		int dot = path.LastIndexOf('.');
-		object target = path.IndexOf('.') == dot ? null : Get(path.Substring(0, dot));
-		Type type = target?.GetType() ?? program.GetType(path.Substring(0, dot));
-		FieldInfo f = type.GetField(path.Substring(dot + 1), BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance);
+		(object target, Type type, string name) = Member(path);
+		FieldInfo f = type.GetField(name, any);
 		f.SetValue(target, f.FieldType.IsEnum ? Enum.Parse(f.FieldType, (string)value) : value);
+	}
+
+	const BindingFlags any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance | BindingFlags.FlattenHierarchy;
+
+	(object, Type, string[]) Resolve(string path, int keep) {
+		string[] parts = path.Split('.');
+		for (int i = parts.Length - keep; i > 0; i--) {
+			Type type = program.GetType(string.Join(".", parts.Take(i)));
+			if (type != null) return (null, type, parts.Skip(i).ToArray());
+		}
+		throw new ArgumentException(path);
+	}
+
+	(object, Type, string) Member(string path) {
+		int dot = path.LastIndexOf('.');
+		(object target, Type type, string[] rest) = Resolve(path.Substring(0, dot), 0);
+		if (rest.Length > 0) {
+			target = Get(path.Substring(0, dot));
+			type = target.GetType();
+		}
+		return (target, type, path.Substring(dot + 1));
+	}
+
+	/// <summary>The positions of the active objects of that name in the running scene.</summary>
+	public List<(float x, float y)> Positions(string name) {
+		List<(float, float)> found = new List<(float, float)>();
+		foreach (object g in (System.Collections.IEnumerable)Get("UnityEngine.Host.objects")) {
+			if ((string)Get(g, "name") != name || !(bool)Get(g, "activeInHierarchy")) continue;
+			object p = Get(Get(g, "transform"), "position");
+			found.Add(((float)Get(p, "x"), (float)Get(p, "y")));
+		}
+		return found;
+	}
+
+	static object Get(object o, string member) {
+		FieldInfo f = o.GetType().GetField(member, any);
+		return f != null ? f.GetValue(o) : o.GetType().GetProperty(member, any).GetValue(o);
 	}
 
 	public void On(string typeEvent, Action handler) {
