@@ -93,6 +93,7 @@ namespace UnityEngine {
 		public static bool Send(string objectName, string message, string arg) {
 			GameObject g = GameObject.Find(objectName);
 			if (g == null) return false;
+			if (!g.components.Any(c => c is MonoBehaviour && Methods(c.GetType(), message).Length > 0)) Console.WriteLine("error SendMessage " + message + " has no receiver!");
 			foreach (Component c in g.components.ToArray()) {
 				if (c is MonoBehaviour) Invoke(c, message, arg);
 			}
