@@ -50,6 +50,10 @@ namespace UnityEngine {
 		}
 
 		public static void LoadLevel(string name) {
+			if (!scenes.ContainsKey(name)) {
+				Debug.LogError("Level '" + name + "' couldn't be loaded");
+				return;
+			}
 			foreach (GameObject g in objects.ToArray()) {
 				if (!g.keepOnLoad && !g.destroyed && g.transform.parent == null) DestroyNow(g);
 			}
@@ -94,9 +98,7 @@ namespace UnityEngine {
 			GameObject g = GameObject.Find(objectName);
 			if (g == null) return false;
 			if (!g.components.Any(c => c is MonoBehaviour && Methods(c.GetType(), message).Length > 0)) Console.WriteLine("error SendMessage " + message + " has no receiver!");
-			foreach (Component c in g.components.ToArray()) {
-				if (c is MonoBehaviour) Invoke(c, message, arg);
-			}
+			g.SendMessage(message, arg);
 			Frame();
 			return true;
 		}
@@ -141,9 +143,7 @@ namespace UnityEngine {
 				}
 			}
 			coroutines.RemoveAll(c => c.finished);
-			foreach (GameObject g in objects.ToArray()) {
-				if (g.activeInHierarchy && g.GetComponent<AudioSource>() is AudioSource source) source.Sound();
-			}
+			foreach (AudioSource source in Components<AudioSource>()) source.Sound();
 			foreach (MonoBehaviour mb in Behaviours()) {
 				if (mb.awoken && mb.enabled && Live(mb)) Message(mb, "OnGUI");
 			}
@@ -167,24 +167,22 @@ namespace UnityEngine {
 		}
 
 		static List<MonoBehaviour> Behaviours() {
-			List<MonoBehaviour> list = new List<MonoBehaviour>();
+			return Components<MonoBehaviour>();
+		}
+
+		static List<T> Components<T>() where T : Component {
+			List<T> list = new List<T>();
 			foreach (GameObject g in objects) {
 				if (g.destroyed || !g.activeInHierarchy) continue;
 				foreach (Component c in g.components) {
-					if (c is MonoBehaviour mb) list.Add(mb);
+					if (c is T t) list.Add(t);
 				}
 			}
 			return list;
 		}
 
 		static void Physics() {
-			List<Collider> live = new List<Collider>();
-			foreach (GameObject g in objects) {
-				if (g.destroyed || !g.activeInHierarchy) continue;
-				foreach (Component c in g.components) {
-					if (c is Collider col && col.enabled) live.Add(col);
-				}
-			}
+			List<Collider> live = Components<Collider>().Where(c => c.enabled).ToList();
 			HashSet<Collider> alive = new HashSet<Collider>(live);
 			touching.RemoveWhere(p => !alive.Contains(p.Item1) || !alive.Contains(p.Item2) || !p.Item1.Overlaps(p.Item2));
 			for (int i = 0; i < live.Count; i++) {
@@ -192,13 +190,15 @@ namespace UnityEngine {
 					Collider a = live[i], b = live[j];
 					if (a.gameObject == b.gameObject || touching.Contains((a, b)) || !a.Overlaps(b)) continue;
 					touching.Add((a, b));
-					foreach (Component c in a.gameObject.components.ToArray()) {
-						if (c is MonoBehaviour && Live((MonoBehaviour)c)) Invoke(c, "OnTriggerEnter", b);
-					}
-					foreach (Component c in b.gameObject.components.ToArray()) {
-						if (c is MonoBehaviour && Live((MonoBehaviour)c)) Invoke(c, "OnTriggerEnter", a);
-					}
+					Enter(a, b);
+					Enter(b, a);
 				}
+			}
+		}
+
+		static void Enter(Collider self, Collider other) {
+			foreach (Component c in self.gameObject.components.ToArray()) {
+				if (c is MonoBehaviour mb && Live(mb)) Invoke(c, "OnTriggerEnter", other);
 			}
 		}
 
@@ -256,7 +256,7 @@ namespace UnityEngine {
 			if (root.activeInHierarchy) Deactivate(root);
 			foreach (GameObject g in Subtree(root).ToArray()) {
 				foreach (Component c in g.components) {
-					if (c is MonoBehaviour mb) Message(mb, "OnDestroy");
+					if (c is MonoBehaviour mb && mb.awoken) Message(mb, "OnDestroy");
 					c.destroyed = true;
 				}
 				g.destroyed = true;
