@@ -212,8 +212,9 @@ public static class Scenes {
 		w.windowType = type;
 		Transform t = g.transform;
 		w.dark = Button("dark", t, -320f, -480f, 640f, 960f);
-		w.btnClose = Button("btnClose", t, -300f, 250f, 60f, 60f);
-		w.btnAction = type == DravoDorWindowType.Reward ? Button("btnAction", t, 90f, -240f, 200f, 60f) : Button("btnAction", t, -100f, -250f, 200f, 60f);
+		bool reward = type == DravoDorWindowType.Reward;
+		w.btnClose = Button("btnClose", t, reward ? 240f : -300f, 250f, 60f, 60f);
+		w.btnAction = Button("btnAction", t, reward ? 110f : -100f, reward ? -240f : -250f, 200f, 60f);
 		w.btnTerms = Button("btnTerms", t, -300f, -347f, 150f, 40f);
 		w.btnDravoDor = Button("btnDravoDor", t, 150f, -347f, 150f, 40f);
 		w.btnEditEmail = Button("btnEditEmail", t, -265f, -165f, 430f, 60f);

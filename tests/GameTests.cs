@@ -179,6 +179,7 @@ public class GameTests {
 		Assert.Contains("billing tinyfatherovillainspack paid", run.Output);
 		Assert.Equal(1, run.Pref("bvillainspack"));
 		Assert.False(run.Active("Shop"));
+		Assert.False(run.Active("btnVillains"));
 		Assert.Equal(6, run.Call("Characters.instance.GetNextCharacter"));
 	}
 

@@ -223,14 +223,14 @@ public class GameManager : MonoBehaviour {
 			btnVillains.SetActive(false);
 		}
 
-		// The stored flag picks whether Rate or Free shows. ShowMainMenu flips the flag on every
-		// visit, so the two buttons alternate.
+		// The stored flag picks whether Rate or Free shows. It flips on every visit, here and in
+		// ShowMainMenu, so the two buttons alternate.
 		if(PlayerPrefs.GetInt("shownrate")==1){
-			PlayerPrefs.SetInt("shownrate",1);
+			PlayerPrefs.SetInt("shownrate",0);
 			btnRate.SetActive(false);
 			btnFree.SetActive(true);
 		} else {
-			PlayerPrefs.SetInt("shownrate",0);
+			PlayerPrefs.SetInt("shownrate",1);
 			btnRate.SetActive(true);
 			btnFree.SetActive(false);
 		}

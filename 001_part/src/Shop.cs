@@ -87,8 +87,8 @@ public class Shop : MonoBehaviour
 		{
 			case "tinyfatherovillainspack":
 			{
-				GameManager.instance.UnlockVillains();
 				PlayerPrefs.SetInt("bvillainspack", 1);
+				GameManager.instance.UnlockVillains();
 				FlurryAnalyticsAndroid.logEvent("BOUGHT VILLAINS!", false);
 				GameManager.instance.HideShop();
 				break;
