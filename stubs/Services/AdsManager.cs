@@ -14,7 +14,6 @@ public static class AdsManager {
 	// Which kinds of ads are on; all off until SetAds.
 	private static bool mainAds;
 	private static bool gameOverAds;
-	private static bool videoAds;
 	private static bool bannerAds;
 
 	public static void Init() {
@@ -24,7 +23,6 @@ public static class AdsManager {
 	public static void SetAds(int mainads, int goads, int videoads, int bannerads) {
 		mainAds = mainads != 0;
 		gameOverAds = goads != 0;
-		videoAds = videoads != 0;
 		bannerAds = bannerads != 0;
 		Console.WriteLine("ads set " + mainads + " " + goads + " " + videoads + " " + bannerads);
 	}

@@ -25,7 +25,6 @@ namespace UnityEngine {
 	public class GUITexture : Behaviour {
 		public Rect pixelInset;
 		public Texture texture;
-		public Color color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
 
 		/// <summary>Centred on the transform's viewport position, sized by its scale plus the pixel inset.</summary>
 		internal Rect ScreenRect() {
@@ -133,7 +132,6 @@ namespace UnityEngine {
 	public class AudioSource : Behaviour {
 		public AudioClip clip;
 		public float pitch = 1f;
-		public float volume = 1f;
 		bool pending;
 
 		public void Play() {
@@ -149,21 +147,14 @@ namespace UnityEngine {
 
 	public class ParticleSystem : Component {
 		public float duration = 1f;
-		public bool loop;
 		double startedAt = double.NegativeInfinity;
-
-		public bool isPlaying { get { return IsAlive(true); } }
 
 		public void Play() {
 			startedAt = Host.now;
 		}
 
-		public void Stop() {
-			startedAt = double.NegativeInfinity;
-		}
-
 		public bool IsAlive(bool withChildren) {
-			return loop ? startedAt > double.NegativeInfinity : Host.now - startedAt < duration;
+			return Host.now - startedAt < duration;
 		}
 	}
 }

@@ -19,7 +19,6 @@ namespace UnityEngine {
 		static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 		static readonly Dictionary<(Type, string), MethodInfo[]> methods = new Dictionary<(Type, string), MethodInfo[]>();
 		static string pendingLevel;
-		internal static string level = string.Empty;
 		internal static bool quitRequested;
 		internal static bool quitPending;
 
@@ -57,7 +56,6 @@ namespace UnityEngine {
 			foreach (GameObject g in objects.ToArray()) {
 				if (!g.keepOnLoad && !g.destroyed && g.transform.parent == null) DestroyNow(g);
 			}
-			level = name;
 			Console.WriteLine("level " + name);
 			building = true;
 			int first = objects.Count;

@@ -219,12 +219,6 @@ namespace UnityEngine {
 			c.Step();
 			return c;
 		}
-
-		public void StopAllCoroutines() {
-			foreach (Coroutine c in Host.coroutines) {
-				if (c.owner == this) c.finished = true;
-			}
-		}
 	}
 
 	public sealed class Transform : Component {
@@ -248,12 +242,6 @@ namespace UnityEngine {
 				if (value != null) value.children.Add(this);
 				position = world;
 			}
-		}
-
-		public int childCount { get { return children.Count; } }
-
-		public Transform GetChild(int index) {
-			return children[index];
 		}
 
 		public Transform Find(string path) {

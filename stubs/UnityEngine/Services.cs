@@ -46,10 +46,6 @@ namespace UnityEngine {
 			Console.WriteLine("log " + message);
 		}
 
-		public static void LogWarning(object message) {
-			Console.WriteLine("warning " + message);
-		}
-
 		public static void LogError(object message) {
 			Console.WriteLine("error " + message);
 		}
@@ -123,7 +119,6 @@ namespace UnityEngine {
 
 		public byte[] bytes { get; private set; }
 		public string error { get; private set; }
-		public bool isDone { get { return true; } }
 		public string text { get { return bytes == null ? string.Empty : Encoding.UTF8.GetString(bytes); } }
 
 		public WWW(string url) {
@@ -172,8 +167,6 @@ namespace UnityEngine {
 		public static NetworkReachability internetReachability {
 			get { return Offline ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork; }
 		}
-
-		public static string loadedLevelName { get { return Host.level; } }
 
 		public static void OpenURL(string url) {
 			Console.WriteLine("url " + url);
