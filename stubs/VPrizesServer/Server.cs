@@ -3,7 +3,6 @@ using System;
 using System.Collections.Specialized;
 using System.Globalization;
 using System.IO;
-using System.IO.Compression;
 using System.Net;
 using System.Text;
 using System.Text.Json.Nodes;
@@ -19,7 +18,7 @@ namespace VPrizesServer {
 		private Thread thread;
 		private bool rewardDone;
 
-		private static readonly byte[] png = MakePng();
+		private static readonly byte[] png = File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "placeholder.png"));
 
 		public Server(int port, string dataFile) {
 			baseUrl = "http://127.0.0.1:" + port + "/";
@@ -126,45 +125,6 @@ namespace VPrizesServer {
 			response.ContentLength64 = body.Length;
 			response.OutputStream.Write(body, 0, body.Length);
 			response.Close();
-		}
-
-		// A 1x1 transparent RGBA PNG.
-		private static byte[] MakePng() {
-			MemoryStream pixels = new MemoryStream();
-			using (ZLibStream z = new ZLibStream(pixels, CompressionLevel.Optimal, true)) {
-				z.Write(new byte[] { 0, 0, 0, 0, 0 }, 0, 5);	// filter byte, then R G B A
-			}
-			MemoryStream file = new MemoryStream();
-			file.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 }, 0, 8);
-			WriteChunk(file, "IHDR", new byte[] { 0, 0, 0, 1, 0, 0, 0, 1, 8, 6, 0, 0, 0 });
-			WriteChunk(file, "IDAT", pixels.ToArray());
-			WriteChunk(file, "IEND", new byte[0]);
-			return file.ToArray();
-		}
-
-		private static void WriteChunk(Stream s, string type, byte[] content) {
-			byte[] typeBytes = Encoding.ASCII.GetBytes(type);
-			WriteUInt(s, (uint)content.Length);
-			s.Write(typeBytes, 0, 4);
-			s.Write(content, 0, content.Length);
-			uint crc = 0xFFFFFFFF;
-			crc = Crc(crc, typeBytes);
-			crc = Crc(crc, content);
-			WriteUInt(s, crc ^ 0xFFFFFFFF);
-		}
-
-		private static uint Crc(uint crc, byte[] bytes) {
-			foreach (byte b in bytes) {
-				crc ^= b;
-				for (int k = 0; k < 8; k++) {
-					crc = (crc & 1) != 0 ? 0xEDB88320 ^ (crc >> 1) : crc >> 1;
-				}
-			}
-			return crc;
-		}
-
-		private static void WriteUInt(Stream s, uint v) {
-			s.Write(new byte[] { (byte)(v >> 24), (byte)(v >> 16), (byte)(v >> 8), (byte)v }, 0, 4);
 		}
 	}
 }
