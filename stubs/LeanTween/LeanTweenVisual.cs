@@ -33,13 +33,7 @@ namespace LTVisual {
 		}
 
 		private LeanTweenGroup FindGroup(string name) {
-			if (groups == null)
-				return null;
-			for (int i = 0; i < groups.Length; i++) {
-				if (groups[i] != null && groups[i].name == name)
-					return groups[i];
-			}
-			return null;
+			return groups == null ? null : Array.Find(groups, g => g != null && g.name == name);
 		}
 	}
 }

@@ -45,12 +45,6 @@ public class tk2dSpriteAnimator : MonoBehaviour {
 	}
 
 	private tk2dSpriteAnimationClip FindClip(string name) {
-		if (clips == null)
-			return null;
-		for (int i = 0; i < clips.Length; i++) {
-			if (clips[i] != null && clips[i].name == name)
-				return clips[i];
-		}
-		return null;
+		return clips == null ? null : Array.Find(clips, c => c != null && c.name == name);
 	}
 }
