@@ -38,6 +38,7 @@ public class SdkTests {
 		bool shown = false;
 		run.Play(Do(r => r.On("VPrizes.playTournamentEvent", () => plays++)), "wait 1", Do(r => shown = r.Active("VPrizesCompeteWindow(Clone)")), "tap btnAction", "wait 1");
 		Assert.True(shown);
+		Assert.Equal(1, run.Count("text labelTitle: Beat the weekly hero"));
 		Assert.Equal(1, run.Count(play));
 		Assert.Equal(1, plays);
 		Assert.False(run.Active("VPrizesCompeteWindow(Clone)"));
@@ -95,6 +96,7 @@ public class SdkTests {
 		bool shown = false;
 		run.Play("wait 1", Do(r => shown = r.Active("notifbg")), "wait 12");
 		Assert.True(shown);
+		Assert.Equal(1, run.Count("text labelTitle: You won a prize!"));
 		Assert.Equal(1, run.Count(skip));
 		Assert.False(run.Active("VPrizesNotificationBar(Clone)"));
 	}

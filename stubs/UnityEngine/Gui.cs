@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): GUI elements, immediate-mode text fields and the on-screen keyboard.
+// Stand-in for the Unity engine (UnityEngine): GUI elements (text labels print what they show), immediate-mode text fields and the on-screen keyboard.
 using System;
 
 namespace UnityEngine {
@@ -39,8 +39,21 @@ namespace UnityEngine {
 		}
 	}
 
+	/// <summary>Prints its text, as tk2dTextMesh does, each time it is set to a new value.</summary>
 	public class GUIText : Behaviour {
-		public string text = string.Empty;
+		string shown = string.Empty;
+
+		public string text {
+			get { return shown; }
+			set {
+				if (value == shown) {
+					return;
+				}
+				shown = value;
+				Console.WriteLine("text " + gameObject.name + ": " + value);
+			}
+		}
+
 		public Color color = new Color(1f, 1f, 1f, 1f);
 		public Vector2 pixelOffset;
 		public int fontSize;
