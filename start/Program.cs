@@ -33,7 +33,7 @@ public static class Program {
 				return true;
 			case "tap":
 				if (words.Length == 1) {
-					Host.Tap(Screen.width / 2f, Screen.height / 2f);
+					Host.Tap(Screen.width / 2f, Screen.height / 4f);
 				} else if (words.Length == 3 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float x)) {
 					Host.Tap(x, Number(words[2]));
 				} else {

@@ -212,6 +212,7 @@ public static class Scenes {
 		w.windowType = type;
 		Transform t = g.transform;
 		w.dark = Button("dark", t, -320f, -480f, 640f, 960f);
+		w.bg = Button("bg", t, -302f, -307.5f, 604f, 615f);
 		bool reward = type == DravoDorWindowType.Reward;
 		w.btnClose = Button("btnClose", t, reward ? 240f : -300f, 250f, 60f, 60f);
 		w.btnAction = Button("btnAction", t, reward ? 110f : -100f, reward ? -240f : -250f, 200f, 60f);

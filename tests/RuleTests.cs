@@ -102,14 +102,14 @@ public class RuleTests {
 	}
 
 	[Fact]
-	public void TapStartsARunOnlyAfterTheDelayAndOnlyFromStart() {
+	public void TapStartsARunOnlyAfterTheDelayOnlyFromStartAndOnlyBelowThePauseArea() {
 		using Run run = new Run();
 		List<string> states = new List<string>();
 		Action<Run> state = r => states.Add(r.Get("Game.gameState").ToString());
-		run.Play("wait 1", "send GameManager PressPlay", "wait 0.2", "tap", state, "wait 0.2", "tap", state,
+		run.Play("wait 1", "send GameManager PressPlay", "wait 0.2", "tap", state, "wait 0.2", "tap 320 800", state, "tap", state,
 			(Action<Run>)(r => r.Call("GameManager.instance.OnCollidedWithObstacle")), "wait 1", "tap",
 			(Action<Run>)(r => r.Call("GameManager.instance.StartGame")), state);
-		Assert.Equal(new[] { "Start", "Playing", "GameOver" }, states);
+		Assert.Equal(new[] { "Start", "Start", "Playing", "GameOver" }, states);
 		Assert.Equal(1, run.Count("text textScore: 0"));
 	}
 

@@ -61,6 +61,12 @@ public class SdkTests {
 		closed.Play(Do(r => r.On("VPrizes.noTournamentAvailableEvent", () => none++)), "wait 1", Do(r => shown = r.Active("VPrizesCompeteWindow(Clone)")));
 		Assert.False(shown);
 		Assert.True(none > 0);
+
+		using Run noImage = new Run().Server(d => d["tournaments"]["current"][0]["ctImg"] = "");
+		int closedWithoutImage = 0;
+		noImage.Play(Do(r => r.On("VPrizes.dontPlayTournamentEvent", () => closedWithoutImage++)), "wait 1", "tap btnClose", "wait 1");
+		Assert.Equal(1, closedWithoutImage);
+		Assert.False(noImage.Active("VPrizesCompeteWindow(Clone)"));
 	}
 
 	[Fact]
@@ -84,6 +90,14 @@ public class SdkTests {
 			Assert.Equal("2d 0h", VPrizes_Tournament.GetCurrentTournamentTimeleftWithFormat());
 			Tournaments(TimeSpan.Zero, T("f", "1", new TimeSpan(2, 12, 1, 0), ""));
 			Assert.Equal("2.5 days left", VPrizes_Tournament.GetCurrentTournamentTimeleftWithFormat());
+			Assert.Null(VPrizes_Tournament.GetLastEndedTournamentName());
+			Hashtable ended = new Hashtable { ["ptName"] = "Spring", ["ptPoints"] = "40", ["ptWinnerPoints"] = "90", ["ptPlayed"] = "1" };
+			VPrizes_Tournament.SetTournaments(new Hashtable { ["stime"] = Time(TimeSpan.Zero), ["current"] = new ArrayList(), ["past"] = new ArrayList { ended, new Hashtable() } });
+			Assert.Equal("Spring", VPrizes_Tournament.GetLastEndedTournamentName());
+			Assert.Equal(40, VPrizes_Tournament.GetLastEndedTournamentPoints());
+			Assert.Equal(90, VPrizes_Tournament.GetLastEndedTournamentWinnerPoints());
+			Assert.True(VPrizes_Tournament.PlayedLastEndedTournamentOpen());
+			Assert.Equal(2, VPrizes_Tournament.GetAllEndedTournaments().Count);
 		} finally {
 			CultureInfo.CurrentCulture = culture;
 			File.Delete(prefs);
@@ -142,6 +156,15 @@ public class SdkTests {
 		Assert.Equal(105.5, credited);
 		Assert.Equal(95.5, debited);
 		Assert.Equal(3, created);
+
+		using Run offline = new Run();
+		double beforeAnyList = 0;
+		offline.Play("wait 1", Do(r => {
+			r.Call("VPrizes_VirtualCurrency.CreditBalance", "coins", 2.0);
+			r.Call("VPrizes_VirtualCurrency.CreditBalance", "coins", 1.0);
+			beforeAnyList = (double)r.Call("VPrizes_VirtualCurrency.GetBalance", "coins");
+		}));
+		Assert.Equal(3, beforeAnyList);
 	}
 
 	[Fact]

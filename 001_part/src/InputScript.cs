@@ -21,7 +21,7 @@ public class InputScript : MonoBehaviour {
 		
 		if(Input.GetMouseButtonDown(0)) {
 			// kalau klik bukan di area pause dan canstart atau playing, maka start game
-			if(playerTransform.position.y < 480) {
+			if(Input.mousePosition.y < 480) {
 				// A tap either starts a round or attacks, never both in the same frame.
 				if(Game.gameState == Game.GameState.Start && GameManager.instance.canStart)
 					GameManager.instance.StartGame();

@@ -66,6 +66,11 @@ public class WelcomeWindow : MonoBehaviour
 			this.bg.guiTexture.texture = tex2d;
 			global::UnityEngine.WWW www = new global::UnityEngine.WWW(customurl);
 			yield return www;
+			if (www.error != null)
+			{
+				this.callback.SendMessage("CloseAdWindow", false);
+				yield break;
+			}
 			www.LoadImageIntoTexture(this.bg.guiTexture.texture as Texture2D);
 			this.bg.guiTexture.enabled = true;
 			this.btnClose.guiTexture.enabled = true;

@@ -421,7 +421,8 @@ public class DravoDor_Window : MonoBehaviour {
 	
 	/// <summary>
 	/// On the banner for the other window types, the close button is enabled only once the image
-	/// has arrived. Clicks are also ignored until isBannerLoaded is set.
+	/// has arrived, or at once when there is no image. Clicks are also ignored until isBannerLoaded
+	/// is set.
 	/// </summary>
 	private IEnumerator LoadBannerDyn(string customurl, int action)
 	{
@@ -444,10 +445,9 @@ public class DravoDor_Window : MonoBehaviour {
 				www.LoadImageIntoTexture((Texture2D)this.bg.guiTexture.texture);
 			
 				this.bg.guiTexture.enabled = true;
-				this.btnClose.guiTexture.enabled = true;
-			
-				this.isBannerLoaded = true;
 		}
+		this.btnClose.guiTexture.enabled = true;
+		this.isBannerLoaded = true;
 		
 		// This runs even when the URL is empty, in which case bg is whatever object was assigned
 		// in the inspector.
@@ -545,6 +545,11 @@ public class DravoDor_Window : MonoBehaviour {
 	{
 		this.bg.guiTexture.enabled = false;
 		this.btnClose.guiTexture.enabled = false;
+		Destroy(this.bg.guiTexture.texture);
+		if (this.bottomBar != null)
+		{
+			Destroy(this.bottomBar.guiTexture.texture);
+		}
 		Destroy(this.bg);
 	}
 	

@@ -130,10 +130,12 @@ public class VPrizes_NotificationBar : MonoBehaviour {
 	/// </summary>
 	public void DestroyBG() {
                 bg.guiTexture.enabled = false;
+                Destroy(bg.guiTexture.texture);
                 Destroy(bg);
                 if(logo != null)
                 {
                 	logo.guiTexture.enabled = false;
+                	Destroy(logo.guiTexture.texture);
                 	Destroy(logo);
                 }
 		

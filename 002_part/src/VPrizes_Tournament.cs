@@ -41,6 +41,15 @@ public class VPrizes_Tournament : MonoBehaviour {
 		}else{
 			currentTournament = null;
 		}
+		
+		// Ended tournaments ("pt" fields) come under "past"; the first listed is the last one ended.
+		endedTournaments = dict["past"] as IList;
+		if(endedTournaments != null && endedTournaments.Count > 0)
+		{
+			lastEndedTournament = endedTournaments[0] as IDictionary;
+		}else{
+			lastEndedTournament = null;
+		}
 	}
 	
 	public static bool PlayedEndedTournamentOpen(IDictionary t)

@@ -50,7 +50,7 @@ public class VPrizes_Util : MonoBehaviour {
 			}
 			
 			
-			_ratio = (float)Screen.width / realHeight;
+			_ratio = widthBasedOnHeight / realHeight;
 		}
 		else 
 		{

@@ -48,7 +48,10 @@ public class VPrizes_VirtualCurrency : MonoBehaviour {
 		}
 		else
 		{
-			// This throws if no list was set.
+			if (currencies == null)
+			{
+				currencies = new ArrayList();
+			}
 			c = new Dictionary<string, string>();
 			c.Add("id",currency);
 			c.Add("balance",credits.ToString("N2"));

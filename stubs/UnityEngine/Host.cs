@@ -250,7 +250,10 @@ namespace UnityEngine {
 				comp.destroyed = true;
 				return;
 			}
-			GameObject root = (GameObject)o;
+			if (!(o is GameObject root)) {
+				o.destroyed = true;
+				return;
+			}
 			if (root.activeInHierarchy) Deactivate(root);
 			foreach (GameObject g in Subtree(root).ToArray()) {
 				foreach (Component c in g.components) {
