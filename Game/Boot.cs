@@ -74,7 +74,7 @@ public class Boot : MonoBehaviour {
 	bool CheckInternetConnection(){
 		// Reachability alone is not taken as online; a loopback address also counts as no
 		// connection.
-		return Application.internetReachability != NetworkReachability.NotReachable && Network.player.ipAddress.ToString() != "127.0.0.1";
+		return Application.internetReachability != NetworkReachability.NotReachable && Network.player.ipAddress != "127.0.0.1";
 	}
 
 	void Awake () {

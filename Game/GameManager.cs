@@ -269,7 +269,7 @@ public class GameManager : MonoBehaviour {
 	/// </summary>
 	IEnumerator CameraShaker(float shakeRange, int times, float shakeSpeed) {
 		tk2dCameraAnchor tk = CenterCam.GetComponent<tk2dCameraAnchor>();
-		float fxdelay = shakeSpeed/(float)times;
+		float fxdelay = shakeSpeed/times;
 		for(int i=0; i<times; i++){
             tk.AnchorOffsetPixels = new Vector2(tk.AnchorOffsetPixels.x, Random.Range(-shakeRange,shakeRange));
             yield return new WaitForSeconds(fxdelay);
@@ -356,7 +356,7 @@ public class GameManager : MonoBehaviour {
 	
 	bool CheckInternetConnection(){
 		// Counts as offline when unreachable or when the device address is loopback.
-		return (Application.internetReachability != NetworkReachability.NotReachable && Network.player.ipAddress.ToString()!="127.0.0.1");
+		return (Application.internetReachability != NetworkReachability.NotReachable && Network.player.ipAddress!="127.0.0.1");
 	}
 	
 	public void PressMoregames() {

@@ -47,7 +47,7 @@ public class InAppPurchase : MonoBehaviour {
 	}
 	
 	private static bool CheckInternetConnection(){
-		return (Application.internetReachability != NetworkReachability.NotReachable && Network.player.ipAddress.ToString()!="127.0.0.1");
+		return (Application.internetReachability != NetworkReachability.NotReachable && Network.player.ipAddress!="127.0.0.1");
 	}
 	
 	

@@ -1,4 +1,3 @@
-using System;
 using LTVisual;
 using UnityEngine;
 
@@ -6,11 +5,11 @@ public class Shop : MonoBehaviour
 {
 	private void OnDisable()
 	{
-		InAppPurchase.onBillerReady -= new Action<UnibillState>(this.onBillerReady);
-		InAppPurchase.onTransactionsRestored -= new Action<bool>(this.onTransactionsRestored);
-		InAppPurchase.onPurchaseCancelled -= new Action<PurchasableItem>(this.onCancelled);
-		InAppPurchase.onPurchaseFailed -= new Action<PurchasableItem>(this.onFailed);
-		InAppPurchase.onPurchaseComplete -= new Action<PurchasableItem>(this.onPurchased);
+		InAppPurchase.onBillerReady -= this.onBillerReady;
+		InAppPurchase.onTransactionsRestored -= this.onTransactionsRestored;
+		InAppPurchase.onPurchaseCancelled -= this.onCancelled;
+		InAppPurchase.onPurchaseFailed -= this.onFailed;
+		InAppPurchase.onPurchaseComplete -= this.onPurchased;
 	}
 
 	public void PressRestore()
@@ -43,17 +42,17 @@ public class Shop : MonoBehaviour
 
 	private void Awake()
 	{
-		GameObject gameObject = GameObject.Find("InAppPurchase");
-		if (gameObject != null)
+		GameObject inappPurchaseObject = GameObject.Find("InAppPurchase");
+		if (inappPurchaseObject != null)
 		{
-			this.inappPurchase = gameObject.GetComponent<InAppPurchase>();
+			this.inappPurchase = inappPurchaseObject.GetComponent<InAppPurchase>();
 		}
-		InAppPurchase.onBillerReady += new Action<UnibillState>(this.onBillerReady);
-		InAppPurchase.onTransactionsRestored += new Action<bool>(this.onTransactionsRestored);
-		InAppPurchase.onPurchaseCancelled += new Action<PurchasableItem>(this.onCancelled);
-		InAppPurchase.onPurchaseFailed += new Action<PurchasableItem>(this.onFailed);
-		InAppPurchase.onPurchaseComplete += new Action<PurchasableItem>(this.onPurchased);
-		this.visualTween = base.GetComponent<LeanTweenVisual>();
+		InAppPurchase.onBillerReady += this.onBillerReady;
+		InAppPurchase.onTransactionsRestored += this.onTransactionsRestored;
+		InAppPurchase.onPurchaseCancelled += this.onCancelled;
+		InAppPurchase.onPurchaseFailed += this.onFailed;
+		InAppPurchase.onPurchaseComplete += this.onPurchased;
+		this.visualTween = GetComponent<LeanTweenVisual>();
 	}
 
 	public void ShowShop()
@@ -82,8 +81,7 @@ public class Shop : MonoBehaviour
 
 	private void onPurchased(PurchasableItem item)
 	{
-		string id;
-		switch (id = item.Id)
+		switch (item.Id)
 		{
 			case "tinyfatherovillainspack":
 			{

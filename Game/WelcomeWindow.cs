@@ -6,37 +6,37 @@ public class WelcomeWindow : MonoBehaviour
 {
 	private void AdaptGraphicPixel(GUITexture graphic, float xpos, float ypos, float realHeight)
 	{
-		float num;
+		float ratio;
 		if (Screen.width < Screen.height)
 		{
-			float num2;
+			float widthBasedOnHeight;
 			if (Screen.width == 768)
 			{
-				num2 = realHeight;
+				widthBasedOnHeight = realHeight;
 			}
 			else if (Screen.width == 1536)
 			{
-				num2 = realHeight * 2f;
+				widthBasedOnHeight = realHeight * 2f;
 			}
 			else
 			{
-				num2 = (float)Screen.width;
+				widthBasedOnHeight = Screen.width;
 			}
-			num = num2 / realHeight / ((float)Screen.height / (float)Screen.width);
+			ratio = widthBasedOnHeight / realHeight / ((float)Screen.height / Screen.width);
 		}
 		else
 		{
-			num = (float)Screen.height / realHeight;
+			ratio = Screen.height / realHeight;
 		}
 		if (Screen.width == 1024)
 		{
-			num = 1f;
+			ratio = 1f;
 		}
 		else if (Screen.width == 2048)
 		{
-			num = 2f;
+			ratio = 2f;
 		}
-		graphic.pixelInset = new Rect(xpos + graphic.pixelInset.x * num, ypos + graphic.pixelInset.y * num, graphic.pixelInset.width * num, graphic.pixelInset.height * num);
+		graphic.pixelInset = new Rect(xpos + graphic.pixelInset.x * ratio, ypos + graphic.pixelInset.y * ratio, graphic.pixelInset.width * ratio, graphic.pixelInset.height * ratio);
 	}
 
 	private void Awake()
@@ -47,7 +47,7 @@ public class WelcomeWindow : MonoBehaviour
 	public void LoadBanner(string customurl, int action)
 	{
 		this.banneraction = action;
-		base.StartCoroutine(this.LoadBannerDyn(customurl, action));
+		StartCoroutine(this.LoadBannerDyn(customurl, action));
 	}
 
 	private IEnumerator LoadBannerDyn(string customurl, int action)
@@ -58,13 +58,13 @@ public class WelcomeWindow : MonoBehaviour
 			this.bg.AddComponent("GUITexture");
 			this.bg.transform.localScale = Vector3.zero;
 			this.bg.transform.position = new Vector3(0.5f, 0.5f, 4f);
-			this.bg.transform.parent = base.transform;
+			this.bg.transform.parent = this.transform;
 			this.bg.guiTexture.pixelInset = new Rect(-448f, -297.5f, 896f, 595f);
 			this.bg.guiTexture.enabled = false;
 			Texture2D tex2d = new Texture2D(1, 1, TextureFormat.ARGB32, false);
 			tex2d.Apply();
 			this.bg.guiTexture.texture = tex2d;
-			global::UnityEngine.WWW www = new global::UnityEngine.WWW(customurl);
+			WWW www = new WWW(customurl);
 			yield return www;
 			if (www.error != null)
 			{

@@ -36,7 +36,7 @@ public class VPrizes_Tournament : MonoBehaviour {
 		if(tournaments.Count > 0)
 		{		
 		// The first listed tournament becomes current and its ID is saved to PlayerPrefs.
-		SetCurrentTournament((string)((((IList)tournaments)[0])as IDictionary)["ctID"]);
+		SetCurrentTournament((string)(tournaments[0] as IDictionary)["ctID"]);
 		
 		}else{
 			currentTournament = null;

@@ -54,7 +54,7 @@ public class VPrizes_Util : MonoBehaviour {
 		}
 		else 
 		{
-			_ratio = (float)Screen.height / realHeight; 
+			_ratio = Screen.height / realHeight; 
 		}
 		
 		// These screen widths force fixed ratios of 1 and 2 in either orientation.
