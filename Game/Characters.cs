@@ -32,14 +32,14 @@ public class Characters : MonoBehaviour {
 		
 		int next = GetCharacter() + 1;
 		
-		if(next == 10) next = 0;
+		if(next == (int)PlayerType.TotalCount) next = 0;
 		
 		// IDs wrap within 0–9. This loop ends only if some character is unlocked, which Initialize
 		// ensures for character 0.
 		while(!IsCharacterAvailable(next)){
 			next ++;
 			
-			if(next == 10) next = 0;
+			if(next == (int)PlayerType.TotalCount) next = 0;
 		}
 		
 		return next;

@@ -11,7 +11,7 @@ public class HurdleMovement : MonoBehaviour {
 		myTransform = transform;
 	}
 	
-	public void SetFallySpeed(float f) {
+	public void SetFallSpeed(float f) {
 		this.fallSpeed = f;
 	}
 	

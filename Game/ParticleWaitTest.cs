@@ -21,7 +21,7 @@ public class ParticleWaitTest : MonoBehaviour
 		// Cache prefab data for efficiency
 		ParticleSystem prefab = particleSystemPrefab;
 		// Every spawn reuses the prefab's own position and rotation, read once here.
-		Vector3 prefabXform = particleSystemPrefab.transform.position;
+		Vector3 prefabPos = particleSystemPrefab.transform.position;
 		Quaternion prefabRot = particleSystemPrefab.transform.rotation;
 		
 		// Spawn a new particle every spawnInterval
@@ -30,18 +30,18 @@ public class ParticleWaitTest : MonoBehaviour
 			yield return new WaitForSeconds(spawnInterval);
 
 			// Wait until the particle is done emitting.
-			ParticleSystem emitter = particlesPool.Spawn(prefab, prefabXform, prefabRot);
+			ParticleSystem emitter = particlesPool.Spawn(prefab, prefabPos, prefabRot);
 			// IsAlive(true) also checks child systems. Polling every 3 seconds means the next
 			// spawn can lag up to 3 seconds.
 			while (emitter.IsAlive(true))
 				yield return new WaitForSeconds(3);
 
 			// Start another particle then despawn it after a delay.
-			ParticleSystem inst = particlesPool.Spawn(prefab, prefabXform, prefabRot);
+			ParticleSystem inst = particlesPool.Spawn(prefab, prefabPos, prefabRot);
 			// Returned to the pool after 2 seconds, and the wait below matches that delay.
 			particlesPool.Despawn(inst.transform, 2f);
 			yield return new WaitForSeconds(2f);
-			particlesPool.Spawn(prefab, prefabXform, prefabRot);
+			particlesPool.Spawn(prefab, prefabPos, prefabRot);
 		}
 		
 	}

@@ -10,16 +10,16 @@ public class VPrizes_VirtualCurrency : MonoBehaviour {
 	
 	private static IList currencies;
 	
-	public static void SetCurrencies(IList dict) {
-		currencies = dict;
+	public static void SetCurrencies(IList list) {
+		currencies = list;
 	}
 		
-	public static IDictionary GetCurrencyByID(string sname) {
+	public static IDictionary GetCurrencyByID(string id) {
 		if (currencies != null)
 		{
 			for (int i = 0; i < currencies.Count; i++)
 			{
-				if ((string)(currencies[i] as IDictionary)["id"] == sname)
+				if ((string)(currencies[i] as IDictionary)["id"] == id)
 				{
 					return (currencies[i] as IDictionary);
 				}
